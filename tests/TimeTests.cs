@@ -70,6 +70,23 @@ namespace RalriVo.Tests
         }
 
         [Fact]
+        public void SetTimeZoneHandsTheZoneToKernel32()
+        {
+            SystemTime.TimeZoneInformation zone = new SystemTime.TimeZoneInformation();
+            zone.bias = -540;
+            zone.standardName = "JST";
+            zone.daylightName = "(UTC+09:00) Tokyo";
+
+            Assert.True(Time.SetTimeZone(zone));
+
+            SystemTime.TimeZoneInformation current;
+            SystemTime.GetTimeZoneInformation(out current);
+            Assert.Equal(-540, current.bias);
+            Assert.Equal("JST", current.standardName);
+            Assert.Equal("(UTC+09:00) Tokyo", current.daylightName);
+        }
+
+        [Fact]
         public void TimeZoneCollectionKeepsTheFirstEntryForAName()
         {
             TimeZoneCollection zones = new TimeZoneCollection();
