@@ -38,7 +38,8 @@ namespace RalriVo.Example
 
             foreach (string display in zones.Keys)
             {
-                Console.WriteLine(display + ": " + zones[display].standardName + ", bias " + zones[display].bias);
+                SystemTime.TimeZoneInformation zone = zones[display];
+                Console.WriteLine(display + ": " + zone.standardName + ", bias " + zone.bias);
             }
 
             SystemTime.TimeZoneInformation current = Time.GetTimeZoneInformation(TimeZone.CurrentTimeZone);
