@@ -1,17 +1,17 @@
 /* Stand-in for kernel32, which this machine does not have: the two functions that
  * Telerik.WinControls.SystemTime declares, holding one "current time zone" for this process.
- * The zone is SystemTime.TimeZoneInformation as that struct is laid out: Unicode names of
- * 32 characters, 172 bytes in all. */
+ * The zone is laid out as Win32's TIME_ZONE_INFORMATION: Unicode names of 32 characters,
+ * 172 bytes in all. */
 #include <stdint.h>
 
 typedef struct
 {
     int32_t bias;
     uint16_t standardName[32];
-    uint16_t daylightName[32];
     uint16_t standardDate[8];
-    uint16_t daylightDate[8];
     int32_t standardBias;
+    uint16_t daylightName[32];
+    uint16_t daylightDate[8];
     int32_t daylightBias;
 } TimeZoneInformation;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
@@ -84,6 +85,14 @@ namespace RalriVo.Tests
             Assert.Equal(-540, current.bias);
             Assert.Equal("JST", current.standardName);
             Assert.Equal("(UTC+09:00) Tokyo", current.daylightName);
+
+            // Win32's TIME_ZONE_INFORMATION: Bias, StandardName, StandardDate, StandardBias,
+            // DaylightName, DaylightDate, DaylightBias.
+            Type layout = typeof(SystemTime.TimeZoneInformation);
+            Assert.Equal(68, (int)Marshal.OffsetOf(layout, "standardDate"));
+            Assert.Equal(84, (int)Marshal.OffsetOf(layout, "standardBias"));
+            Assert.Equal(88, (int)Marshal.OffsetOf(layout, "daylightName"));
+            Assert.Equal(152, (int)Marshal.OffsetOf(layout, "daylightDate"));
         }
 
         [Fact]

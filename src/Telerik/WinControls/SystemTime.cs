@@ -91,25 +91,10 @@ namespace Telerik.WinControls
 			public string standardName;
 
 			/// <summary>
-			/// Daylight light name
-			/// </summary>
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=32)]
-			public string daylightName;
-
-			/// <summary>
 			/// The SYSTEMTIME structure that contains a date and local time when the transition from daylight saving time to standard time 
 			/// occurs on this operating system. If this date is not specified, the wMonth member in the SYSTEMTIME structure must be zero.
 			/// </summary>
 			public SYSTEMTIME standardDate;
-		
-			/// <summary>
-			/// A SYSTEMTIME structure that contains a date and local time when the transition from standard time to daylight saving time 
-			/// occurs on this operating system. If this date is not specified, the wMonth member in the SYSTEMTIME structure must be zero.
-			/// 
-			/// If this date is specified, the DaylightDate value in the TIME_ZONE_INFORMATION structure must also be specified. 
-			/// Otherwise, the system assumes the time zone data is invalid and no changes will be applied.
-			/// </summary>
-			public SYSTEMTIME daylightDate;
 
 			/// <summary>
 			/// The bias value to be used during local time translations that occur during standard time. 
@@ -119,6 +104,21 @@ namespace Telerik.WinControls
 			/// In most time zones, the value of this member is zero.
 			/// </summary>
 			public int standardBias;
+
+			/// <summary>
+			/// Daylight light name
+			/// </summary>
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=32)]
+			public string daylightName;
+		
+			/// <summary>
+			/// A SYSTEMTIME structure that contains a date and local time when the transition from standard time to daylight saving time 
+			/// occurs on this operating system. If this date is not specified, the wMonth member in the SYSTEMTIME structure must be zero.
+			/// 
+			/// If this date is specified, the DaylightDate value in the TIME_ZONE_INFORMATION structure must also be specified. 
+			/// Otherwise, the system assumes the time zone data is invalid and no changes will be applied.
+			/// </summary>
+			public SYSTEMTIME daylightDate;
 
 			/// <summary>
 			/// This value is added to the value of the Bias member to form the bias used during daylight saving time. 
