@@ -90,10 +90,11 @@ namespace Telerik.WinControls.UI
 								}
 							}
 						}
+						subKey.Close();
 					}
 				}
 
-				
+				key.Close();
 			}
 
 			return timeZones;
