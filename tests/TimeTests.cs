@@ -48,6 +48,7 @@ namespace RalriVo.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", folder);
 
             Assert.Null(Time.GetTimeZones());
+            Assert.Null(Time.GetTimeZoneInformation(new NamedTimeZone("JST")).standardName);
 
             using (RegistryKey zones = Registry.LocalMachine.CreateSubKey(TimeZonesKey))
             {

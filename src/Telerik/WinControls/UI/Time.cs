@@ -102,7 +102,8 @@ namespace Telerik.WinControls.UI
 
 		public static SystemTime.TimeZoneInformation GetTimeZoneInformation(TimeZone timeZone)
 		{
-			TimeZoneCollection zones = GetTimeZones();
+			// Without the Time Zones key no entry can match, so the default struct below is returned.
+			TimeZoneCollection zones = GetTimeZones() ?? new TimeZoneCollection();
 
 			// Matching uses only the standard name, with a case-sensitive ordinal Equals.
 			string standardName = timeZone.StandardName;
