@@ -133,7 +133,7 @@ namespace Telerik.WinControls.UI
 		/// The getter casts the stored value to the struct. An absent name yields null from the
 		/// base indexer, and unboxing null throws.
 		/// </summary>
-		new public SystemTime.TimeZoneInformation this[string name]
+		public SystemTime.TimeZoneInformation this[string name]
 		{
 			get
 			{
