@@ -149,11 +149,11 @@ namespace Telerik.WinControls.UI
 		/// If the name is already present, the call is ignored rather than throwing as
 		/// Hashtable.Add would. The existing entry is kept.
 		/// </summary>
-		public void Add(string standardName, SystemTime.TimeZoneInformation zoneInformation)
+		public void Add(string name, SystemTime.TimeZoneInformation zoneInformation)
 		{
-			if (!this.Contains(standardName))
+			if (!this.Contains(name))
 			{
-				base.Add(standardName, zoneInformation);
+				base.Add(name, zoneInformation);
 			}
 		}
 	}
